@@ -378,27 +378,27 @@ public class GameController : MonoBehaviour
         // and keeps the previous color.
         if (value < 0.166666666f)
         {
-            img.color = new Color(0, 0, 1, 1);
+            img.color = new UnityEngine.Color(0, 0, 1, 1);
         }
         else if(value > 0.166666666f && value < 0.333333333f)
         {
-            img.color = new Color(0, 0.67843137f, 0, 1);
+            img.color = new UnityEngine.Color(0, 0.67843137f, 0, 1);
         }
         else if (value > 0.333333333f && value < 0.5f)
         {
-            img.color = new Color(1, 0.47058823f, 0, 1);
+            img.color = new UnityEngine.Color(1, 0.47058823f, 0, 1);
         }
         else if (value > 0.5f && value < 0.666666666f)
         {
-            img.color = new Color(1, 0, 0, 1);
+            img.color = new UnityEngine.Color(1, 0, 0, 1);
         }
         else if (value > 0.666666666f && value < 0.833333333f)
         {
-            img.color = new Color(1, 1, 1, 1);
+            img.color = new UnityEngine.Color(1, 1, 1, 1);
         }
         else if (value > 0.833333333f)
         {
-            img.color = new Color(1, 1, 0, 1);
+            img.color = new UnityEngine.Color(1, 1, 0, 1);
         }
     }
 
@@ -486,11 +486,11 @@ public class GameController : MonoBehaviour
         {
             if (current.name == cubeName)
             {
-                current.color = new Color(1, 0, 0, 1);
+                current.color = new UnityEngine.Color(1, 0, 0, 1);
             }
             else
             {
-                current.color = new Color(1, 1, 1, 1);
+                current.color = new UnityEngine.Color(1, 1, 1, 1);
             }
         });
     }

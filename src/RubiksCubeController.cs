@@ -20,7 +20,7 @@ public struct Rotation
     /// </summary>
     public System.Collections.Hashtable conversions;
     public Quaternion rotation;
-    public char axis;
+    public Vector3 axis;
 }
 
 public interface IRubiksCube
