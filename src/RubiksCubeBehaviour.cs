@@ -114,9 +114,6 @@ public class RubiksCubeBehaviour : MonoBehaviour {
     {
         ClearRotatePoint();
         isRotating = true;
-        // Integer division: one letter gives 90 passes, and a 50-letter scramble gives 1 pass per
-        // letter (90 / 50).
-        int numWantedRotation = 90 / (int)rotationStr.Length;
         int progressValue = 0;
         // Lerp clamps its factor, so this stays between 2 and 16: speed 700 gives 3, and speed
         // 5000 gives 9.
@@ -126,15 +123,17 @@ public class RubiksCubeBehaviour : MonoBehaviour {
         foreach (var c in rotationStr)
         {
             Rotation rot = currentCube.GetRotation(c);
-            for (int i = 0; i < numWantedRotation; i++)
+            // Passes go on until the layer has turned a quarter turn; the numbers move in the first.
+            float turned = 0f;
+            for (int i = 0; turned < 90f; i++)
             {
                 // All targets are set before any currentNumber changes, so a cubie moved onto
-                // another mapped position is not moved twice in one pass.
+                // another mapped position is not moved twice.
                 foreach (DictionaryEntry entry in rot.conversions)
                 {
                     cubies.ForEach(delegate (Cubie currentCubie)
                     {
-                        if (currentCubie.currentNumber == (int)entry.Key)
+                        if (i == 0 && currentCubie.currentNumber == (int)entry.Key)
                         {
                             currentCubie.wantedNumber = (int)entry.Value;
 
@@ -142,7 +141,7 @@ public class RubiksCubeBehaviour : MonoBehaviour {
                             
                     });
                 }
-                rotatePoint.rotation = rot.rotation;
+                rotatePoint.localRotation = rot.rotation;
                 foreach (DictionaryEntry current in rot.conversions)
                 {
                     cubies.ForEach(delegate (Cubie currentCubie)
@@ -170,21 +169,25 @@ public class RubiksCubeBehaviour : MonoBehaviour {
                     // The last slice is clipped to land exactly on degreesPerUpdate: with 9 and a
                     // step of 4, the slices are 4, 4, 1.
                     int progress = progressValue + progressPerUpdate <= degreesPerUpdate ? progressPerUpdate : degreesPerUpdate - progressValue;
-                    rotatePoint.transform.Rotate(rot.axis, progress * speed * Time.deltaTime);
+                    // The last slice stops at the quarter turn.
+                    float before = turned;
+                    turned = Mathf.MoveTowards(turned, 90f, progress * speed * Time.deltaTime);
+                    rotatePoint.transform.Rotate(rot.axis, turned - before);
                     progressValue += progressPerUpdate;
-                    if (progressValue >= degreesPerUpdate)
+                    if (progressValue >= degreesPerUpdate || turned == 90f)
                     {
                         
                         progressValue = 0;
-                        // Snapping to the 0.5 grid and to 90-degree angles removes the drift left
-                        // by frame-time rotation.
+                        // After the last pass, snapping to the 0.5 grid and to 90-degree angles
+                        // removes the float drift.
                         List<GameObject> rotated = ClearRotatePoint();
-                        rotated.ForEach(delegate (GameObject child)
-                        {
-                            child.transform.SetParent(currentCube.rubiksCubeGO.transform);
-                            child.transform.localPosition = roundVector3(child.transform.localPosition, 0.5f);
-                            child.transform.localEulerAngles = roundVector3(child.transform.localEulerAngles, 90f);
-                        });
+                        if (turned == 90f)
+                            rotated.ForEach(delegate (GameObject child)
+                            {
+                                child.transform.SetParent(currentCube.rubiksCubeGO.transform);
+                                child.transform.localPosition = roundVector3(child.transform.localPosition, 0.5f);
+                                child.transform.localEulerAngles = roundVector3(child.transform.localEulerAngles, 90f);
+                            });
                         hasProgress = false;
                     }
                     yield return null;
