@@ -203,6 +203,9 @@ public class RubiksCubeBehaviour : MonoBehaviour {
             history.Add(rotationStr);
 
         isRotating = false;
+        // Only a timed game ends on a solved cube; a normal game has no time to store.
+        if (controller.isGameTimed && IsSolved())
+            controller.SolvedCube();
     }
 
     public void CollidersToggle(bool state)
