@@ -1,32 +1,21 @@
 // Stand-in for the Google Mobile Ads plug-in (GoogleMobileAds.Api): no network; a request loads at
 // once, and a shown interstitial is closed at once, as a player closing it would.
 using System;
-using System.Collections.Generic;
 
 namespace GoogleMobileAds.Api
 {
     public class AdRequest
     {
-        public readonly List<string> keywords;
-
-        AdRequest(List<string> keywords)
-        {
-            this.keywords = keywords;
-        }
-
         public class Builder
         {
-            List<string> keywords = new List<string>();
-
             public Builder AddKeyword(string keyword)
             {
-                keywords.Add(keyword);
                 return this;
             }
 
             public AdRequest Build()
             {
-                return new AdRequest(keywords);
+                return new AdRequest();
             }
         }
     }
