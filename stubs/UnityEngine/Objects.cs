@@ -93,11 +93,6 @@ namespace UnityEngine
             set { gameObject.name = value; }
         }
 
-        public T GetComponent<T>() where T : Component
-        {
-            return gameObject.GetComponent<T>();
-        }
-
         public T GetComponentInChildren<T>(bool includeInactive = false) where T : Component
         {
             T[] found = GetComponentsInChildren<T>(includeInactive);
