@@ -98,9 +98,6 @@ public class TouchRaycast : MonoBehaviour {
 
                     if (hasDistance && Physics.Raycast(touchRay, out hit) && hit.collider.gameObject != start)
                     {
-                        
-                        startPosition = Vector2.zero;
-
                         // start is cleared only when the pair forms a turn; otherwise tracking
                         // goes on until timeout or release.
                         if (RubiksCubeBehaviour.instance.getCurrentTouchhelper().Rotate(start, hit.collider.gameObject))
@@ -110,6 +107,7 @@ public class TouchRaycast : MonoBehaviour {
                                 controller.isPaused = false;
                             }
                             start = null;
+                            startPosition = Vector2.zero;
                         }
                     }
                 }

@@ -108,6 +108,25 @@ public class GameTests
         Run("swipe F2 F1", "wait 1");
         Assert.True(cubeHandler.IsSolved());
         Assert.Equal("InGameMenu", controller.currentMenu.name);
+
+        // Over the last cell, off F1's lines, and back to just across F1's edge: still too short a swipe.
+        int size = new[] { 3, 2, 4 }[choice];
+        Camera camera = controller.playCam.GetComponent<Camera>();
+        BoxCollider[] cells = (BoxCollider[])UnityEngine.Object.FindObjectsOfType(typeof(BoxCollider));
+        Vector3 first = Array.Find(cells, cell => cell.name == "F1").transform.position, second = Array.Find(cells, cell => cell.name == "F2").transform.position;
+        Vector2 before = camera.WorldToScreenPoint(first + (second - first) * 0.44f), after = camera.WorldToScreenPoint(first + (second - first) * 0.56f);
+        Vector2 last = camera.WorldToScreenPoint(Array.Find(cells, cell => cell.name == "F" + size * size).transform.position);
+        Assert.True(Vector2.Distance(before, after) < TouchRaycast.instance.minSwipeDistance);
+        foreach (Touch touch in new[] { new Touch { position = before, phase = TouchPhase.Began }, new Touch { position = before, phase = TouchPhase.Stationary },
+            new Touch { position = before, phase = TouchPhase.Stationary }, new Touch { position = before, phase = TouchPhase.Stationary },
+            new Touch { position = before, phase = TouchPhase.Stationary }, new Touch { position = last, phase = TouchPhase.Moved }, new Touch { position = after, phase = TouchPhase.Moved } })
+        {
+            Input.touches = new[] { touch };
+            Engine.Frame();
+        }
+        Input.touches = new Touch[0];
+        Run("wait 1");
+        Assert.True(cubeHandler.IsSolved());
     }
 
     [Theory]
