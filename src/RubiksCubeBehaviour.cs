@@ -217,7 +217,7 @@ public class RubiksCubeBehaviour : MonoBehaviour {
     {
         if (!isRotating)
         {
-            Rotate(RanomInstructionString(count, currentCube.getValidRotations()), speed, updateRate, false);
+            Rotate(RandomInstructionString(count, currentCube.getValidRotations()), speed, updateRate, false);
         }
     }
 
@@ -227,7 +227,7 @@ public class RubiksCubeBehaviour : MonoBehaviour {
         ResetCube();
         if (!isRotating)
         {
-            Rotate(RanomInstructionString(count, currentCube.getValidRotations()), speed, updateRate, false);
+            Rotate(RandomInstructionString(count, currentCube.getValidRotations()), speed, updateRate, false);
         }
     }
 
@@ -300,7 +300,7 @@ public class RubiksCubeBehaviour : MonoBehaviour {
     /// Never picks the Invert of the previous move. The passed list is edited in place and ends up
     /// with its order changed.
     /// </summary>
-    public String RanomInstructionString(int count, List<char> validRotations)
+    public String RandomInstructionString(int count, List<char> validRotations)
     {
 
         String rotStr = string.Empty;
