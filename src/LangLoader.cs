@@ -141,6 +141,6 @@ public class LangLoader : MonoBehaviour
         rotationSpeed.text = GetString("rotationSpeed");
         randomizeSpeed.text = GetString("randomizeSpeed");
         // The view label is rebuilt here because UpdateView only runs when the view changes.
-        view.text = GetString("view") + ": " + ((Prefs.currentView == 0 ? "3D" : "2D"));
+        view.text = GetString("view") + ": " + (Prefs.currentView == 0 ? "3D" : "2D");
     }
 }
